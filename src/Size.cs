@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class Size : MonoBehaviour {
+	private float xpos;
+    private float scaledWidth;
+    private float scaledHeight;
+    private float imageRatio;
+    private float originalWidth;
+    private float originalHeight;
+    private float screenRatio;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
