@@ -2,10 +2,6 @@ using UnityEngine;
 using System;
 using System.Runtime.CompilerServices;
 
-public delegate void DataReceivedHandler(byte[] data);
-public delegate void PeerEventHandler(string peerID);
-public delegate void SimpleEventHandler();
-
 /// <summary>
 /// Bridge to native peer-to-peer networking. Native code calls the static On* methods, which
 /// forward to the events of the single scene instance.
