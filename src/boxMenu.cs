@@ -733,6 +733,7 @@ public class boxMenu : MonoBehaviour {
 		if(Source.name == "a_about"
 		|| Source.name == "a_how_to"
 		|| Source.name == "a_sound"
+		|| Source.name == "a_story"
 		|| Source.name == "a_versus"){
 			animki("hideMenu");
 			next_event = Source.name;
@@ -777,7 +778,10 @@ public class boxMenu : MonoBehaviour {
 			else if(active=="story"){animki("hideStory");back_btn.gameObject.SetActiveRecursively(false);}
 		}
 		if(Source.name == "b_vs_cpu") {animki("hideVersus");next_event = "game";}
+		if(Source.name == "b_vs_human") {animki("hideVersus");next_event = "vshuman";}
 		if(Source.name == "c_new_game") {
+			animki("hideStory");
+			next_event = "keyboard";
 		}
 		if(Source.name == "select_char"){
 			// Single player: the opponent is 0, or 1 when the player is fighter 0, so the two
@@ -961,7 +965,7 @@ public class boxMenu : MonoBehaviour {
 			animki("showMenu");
 		}
 		//hide list animations
-		if(id == "m4h"){
+		if(id == "m4h" || (id == "s1hide" && next_event == "keyboard")){
 			switch(next_event){
 				case "a_about":
 					creditsEkran = 0;
@@ -977,6 +981,7 @@ public class boxMenu : MonoBehaviour {
 					animki("showOptions");
 				break;
 				case "a_story":
+					animki("showStory");
 				break;
 				case "keyboard":
 					semi.gameObject.SetActiveRecursively(false);
@@ -994,7 +999,7 @@ public class boxMenu : MonoBehaviour {
 			if(next_event == "showMenu"){
 				animki("showMenu");
 			}
-			if(next_event != "game" && next_event != "vshuman" && next_event != "char_sel" ){
+			if(next_event != "game" && next_event != "vshuman" && next_event != "char_sel" && next_event != "keyboard"){
 				animki("showMenu");
 			}
 			if(next_event == "game") {
