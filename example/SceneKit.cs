@@ -39,6 +39,7 @@ public static class SceneKit
 		int frames = 1, bool interactive = false, string[] events = null, float fps = 10, int flags = 0)
 	{
 		GameObject go = Obj(name, parent, x, y);
+		go.active = false;
 		Quad(go);
 		Animation2D anim = go.AddComponent<Animation2D>();
 		anim.AnimationName = name + "#" + (++count);
@@ -59,6 +60,7 @@ public static class SceneKit
 		info.Textures = new Texture[] { new Texture { name = name } };
 		info.Events = list.ToArray();
 		container.AddAnimation(info);
+		go.active = true;
 		return anim;
 	}
 

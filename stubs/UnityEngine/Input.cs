@@ -31,7 +31,8 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return Engine.touches[index]; }
 		public static Touch[] touches { get { return (Touch[])Engine.touches.Clone(); } }
 		public static Vector3 acceleration { get { return Engine.Acceleration; } }
-		public static Vector3 mousePosition { get { return Engine.MousePosition; } }
+		/// <summary>On a phone the first touch is the mouse.</summary>
+		public static Vector3 mousePosition { get { return Engine.touches.Length > 0 ? (Vector3)Engine.touches[0].position : Engine.MousePosition; } }
 		public static bool GetKeyDown(string name) { return Engine.keysDown.Contains(name); }
 	}
 

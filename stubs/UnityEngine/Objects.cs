@@ -104,7 +104,7 @@ namespace UnityEngine
 			if (parent != null) t.SetParentLocal(parent);
 			foreach (Component c in src.components) {
 				if (c is Transform) continue;
-				Component n = (Component)FormatterServices(c.GetType());
+				Component n = (Component)Activator.CreateInstance(c.GetType());
 				n.gameObject = go;
 				go.components.Add(n);
 				map[c] = n;
@@ -114,18 +114,19 @@ namespace UnityEngine
 			return go;
 		}
 
-		static object FormatterServices(Type t) { return System.Runtime.Serialization.FormatterServices.GetUninitializedObject(t); }
-
+		/// <summary>
+		/// The engine's own components keep all their state; a script keeps its serialized fields
+		/// (public or SerializeField, not NonSerialized), the rest as its constructor left them.
+		/// </summary>
 		static void CopyFields(object src, object dst, Dictionary<object, object> map)
 		{
 			for (Type t = src.GetType(); t != null && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.Name == "gameObject" || f.DeclaringType == typeof(MonoBehaviour)) continue;
-					object v = f.GetValue(src);
-					f.SetValue(dst, Remap(v, map));
+					if (f.DeclaringType == typeof(MonoBehaviour)) continue;
+					bool engine = f.DeclaringType.Assembly == typeof(Object).Assembly;
+					bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType);
+					if (engine || serialized) f.SetValue(dst, Remap(f.GetValue(src), map));
 				}
-			MonoBehaviour mb = dst as MonoBehaviour;
-			if (mb != null) mb.ResetState();
 			Component c = dst as Component;
 			if (c != null) c.CloneFrom((Component)src);
 		}
@@ -324,8 +325,6 @@ namespace UnityEngine
 		internal List<Invocation> invokes = new List<Invocation>();
 
 		internal class Invocation { public string method; public float at, repeat; }
-
-		internal void ResetState() { coroutines = new List<Coroutine>(); invokes = new List<Invocation>(); awoken = started = false; }
 
 		internal object Call(string method, params object[] args)
 		{
