@@ -781,6 +781,7 @@ public class boxMenu : MonoBehaviour {
 		if(Source.name == "b_vs_human") {animki("hideVersus");next_event = "vshuman";}
 		if(Source.name == "c_new_game") {
 			animki("hideStory");
+			back_btn.gameObject.SetActiveRecursively(false);
 			next_event = "keyboard";
 		}
 		if(Source.name == "select_char"){
