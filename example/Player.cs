@@ -17,13 +17,16 @@ public class Player
 		this.output = output;
 		Engine.Log = output.WriteLine;
 		Engine.Loader = Assets.Load;
+		Engine.BeforeFrame = GameKit.Pump;
 		Engine.RegisterScene("box_menu", MenuScene.Build);
 		Engine.RegisterScene("comic_story", ComicScene.Build);
 		Engine.RegisterScene("box_test", FightScene.Build);
 	}
 
+	/// <summary>GKExtension's native methods are registered before anything compiles one of its callers.</summary>
 	public static int Main(string[] args)
 	{
+		GameKit.Register();
 		Player player = new Player(Console.Out);
 		player.Start();
 		using (TextReader script = args.Length > 0 ? new StreamReader(args[0]) : Console.In)
