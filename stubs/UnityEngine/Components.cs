@@ -101,6 +101,7 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity); }
+		/// <summary>As the engine's, a collider that the ray starts inside is not hit.</summary>
 		public static RaycastHit[] RaycastAll(Ray ray, float distance)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
@@ -109,7 +110,7 @@ namespace UnityEngine
 					foreach (Component c in go.components) {
 						Collider col = c as Collider;
 						float d;
-						if (col != null && col.enabled && col.bounds.IntersectRay(ray, out d) && d <= distance)
+						if (col != null && col.enabled && !col.bounds.Contains(ray.origin) && col.bounds.IntersectRay(ray, out d) && d <= distance)
 							hits.Add(new RaycastHit { collider = col, distance = d, point = ray.GetPoint(d) });
 					}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
