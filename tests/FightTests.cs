@@ -15,33 +15,17 @@ public class FightTests
 	/// <summary>box_test for story (vs 0) or versus (vs 1), run through the intro and countdown.</summary>
 	Player Fight(int player, int opponent, int vs = 0)
 	{
-		Player p = new Player(o);
-		p.Start();
-		UnityEngine.Random.seed = 1; // the computer's rolls, the same each run
-		Application.LoadLevel("box_test");
-		p.Frames(1);
-		boxMenu.playerNum(player); boxMenu.OpponentNum(opponent); boxMenu.czyVs(vs); boxing.Master(0);
+		Player p = FightSetup.Load(o, player, opponent, vs);
 		p.Run("wait 8");
 		Assert.Equal(2, GameObject.Find("countDown").GetComponent<Animation2D>().CurrentFrame);
 		Assert.False(Box.gameStart);
 		Until(p, () => Box.gameStart);
 		return p;
 	}
-	static void Until(Player p, Func<bool> done)
-	{
-		for (int n = 0; !done() && n < 900; n++) p.Frames(1);
-		Assert.True(done());
-	}
+	static void Until(Player p, Func<bool> done) { FightSetup.Until(p, done); }
 	static string Swipe(int dx, int dy) { return "touch 240 200\ntouch " + (240 + dx) + " " + (200 + dy) + "\nlift\nwait 1"; }
 
-	/// <summary>Waits for the computer's next punch and brings its glove where that punch lands.</summary>
-	static void ComputerHits(Player p)
-	{
-		Until(p, () => Array.IndexOf(punches, Box.actualAnim2) < 0);
-		Until(p, () => Array.IndexOf(punches, Box.actualAnim2) >= 0);
-		string a = Box.actualAnim2, hand = Box.pla2Name + (a.StartsWith("left") ? "LHand" : "RHand");
-		p.Run("reach " + hand + " " + Box.pla1Name + (a.EndsWith("jab") ? "Head" : "Body") + "\nreach " + hand + " " + Box.pla2Name + "Target");
-	}
+	static void ComputerHits(Player p) { FightSetup.ComputerHits(p); }
 
 	/// <summary>A hit by Ger, Eng or Rus takes 0.03 of the bar, one by the others 0.02.</summary>
 	[Theory]
