@@ -90,12 +90,4 @@ public static class SceneKit
 	{
 		return Obj(name, parent).AddComponent<AudioSource>();
 	}
-
-	/// <summary>An array of sprites named name0, name1, ... in a row.</summary>
-	public static Animation2D[] Sprites(string name, Transform parent, int n, float x, float y, float dy, int frames = 2, bool interactive = true)
-	{
-		Animation2D[] a = new Animation2D[n];
-		for (int i = 0; i < n; i++) a[i] = Sprite(name + i, parent, x, y + i * dy, 6, 3, frames, interactive);
-		return a;
-	}
 }

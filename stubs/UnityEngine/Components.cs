@@ -6,14 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Texture : Object
-	{
-		public int width = 64, height = 64;
-	}
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public class Texture : Object { }
 
 	public class Material : Object
 	{
@@ -58,7 +51,6 @@ namespace UnityEngine
 		}
 		internal override void CloneFrom(Component src) { instance = null; }
 	}
-	public class MeshRenderer : Renderer { }
 
 	public class Collider : Component
 	{
@@ -66,7 +58,6 @@ namespace UnityEngine
 		internal static Dictionary<int, Collider> byId = new Dictionary<int, Collider>();
 		internal int id;
 		public bool enabled = true;
-		public bool isTrigger = true;
 		public Collider() { id = ++nextId; byId[id] = this; }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 		internal override void CloneFrom(Component src) { id = ++nextId; byId[id] = this; }
@@ -100,7 +91,6 @@ namespace UnityEngine
 
 	public static class Physics
 	{
-		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity); }
 		/// <summary>As the engine's, a collider that the ray starts inside is not hit.</summary>
 		public static RaycastHit[] RaycastAll(Ray ray, float distance)
 		{
@@ -131,8 +121,6 @@ namespace UnityEngine
 		public bool orthographic;
 		public float orthographicSize = 5;
 		public float fieldOfView = 60;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000;
-		public float depth;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		/// <summary>The active, enabled camera tagged MainCamera.</summary>
@@ -190,7 +178,6 @@ namespace UnityEngine
 	{
 		public string text = "";
 		public Vector2 pixelOffset;
-		public Material material = new Material();
 	}
 	public class TextMesh : Component
 	{
@@ -209,8 +196,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		private float startedAt = -1;
 		public void Play() { startedAt = Time.time; }
 		public void Stop() { startedAt = -1; }
@@ -231,8 +216,6 @@ namespace UnityEngine
 		public string name;
 		public float length;
 		public WrapMode wrapMode;
-		public float speed = 1;
-		public float time;
 	}
 
 	/// <summary>Clips by name; Play marks one as playing, its length counted in scaled time.</summary>
@@ -248,16 +231,13 @@ namespace UnityEngine
 			states[newName] = new AnimationState { name = newName, length = clip.length, wrapMode = wrapMode };
 		}
 		public AnimationState this[string name] { get { AnimationState s; states.TryGetValue(name, out s); return s; } }
-		public bool Play() { return current != null && Play(current); }
 		public bool Play(string name)
 		{
 			if (!states.ContainsKey(name)) return false;
 			current = name; startedAt = Time.time;
 			return true;
 		}
-		public void CrossFade(string name) { Play(name); }
 		public void Stop() { current = null; }
-		public void Stop(string name) { if (current == name) current = null; }
 		public bool isPlaying {
 			get {
 				if (current == null) return false;
@@ -265,14 +245,13 @@ namespace UnityEngine
 				return s.wrapMode == WrapMode.Loop || s.wrapMode == WrapMode.PingPong || s.wrapMode == WrapMode.ClampForever || Time.time - startedAt < s.length;
 			}
 		}
-		public bool IsPlaying(string name) { return current == name && isPlaying; }
 		/// <summary>The stand-in's own: the clip played last, for the host.</summary>
 		public string currentClip { get { return current; } }
 		internal override void CloneFrom(Component src)
 		{
 			states = new Dictionary<string, AnimationState>();
 			foreach (var p in ((Animation)src).states)
-				states[p.Key] = new AnimationState { name = p.Key, length = p.Value.length, wrapMode = p.Value.wrapMode, speed = p.Value.speed };
+				states[p.Key] = new AnimationState { name = p.Key, length = p.Value.length, wrapMode = p.Value.wrapMode };
 		}
 	}
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public static event Action<string> LevelLoaded;
 		public static Action BeforeFrame;
 		public static Vector3 Acceleration;
-		public static Vector3 MousePosition;
 
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static bool building;
@@ -53,7 +52,7 @@ namespace UnityEngine
 			PlayerPrefs.DeleteAll();
 			Time.time = 0; Time.timeScale = 1; Time.deltaTime = 0; Time.frameCount = 0; fixedTime = 0;
 			touches = new Touch[0]; keysDown.Clear(); keysNext.Clear();
-			Acceleration = Vector3.zero; MousePosition = Vector3.zero;
+			Acceleration = Vector3.zero;
 			pendingLevel = null; building = false;
 			iPhoneKeyboard.current = null;
 		}
@@ -125,7 +124,7 @@ namespace UnityEngine
 						mb.Call(inv.method);
 					}
 				foreach (Coroutine c in mb.coroutines.ToArray())
-					if (!c.done && c.frame < Time.frameCount && c.wakeAt <= Time.time && (c.waitFor == null || c.waitFor.done)) Step(c);
+					if (!c.done && c.frame < Time.frameCount && c.wakeAt <= Time.time) Step(c);
 			}
 			Each("LateUpdate");
 			if (pendingLevel != null) {
@@ -144,15 +143,9 @@ namespace UnityEngine
 		internal static void Step(Coroutine c)
 		{
 			c.frame = Time.frameCount;
-			c.waitFor = null;
-			while (c.stack.Count > 0 && !c.done) {
-				IEnumerator e = c.stack.Peek();
-				if (!e.MoveNext()) { c.stack.Pop(); continue; }
-				object y = e.Current;
-				WaitForSeconds w = y as WaitForSeconds;
+			if (c.routine.MoveNext()) {
+				WaitForSeconds w = c.routine.Current as WaitForSeconds;
 				if (w != null) c.wakeAt = Time.time + w.seconds;
-				else if (y is Coroutine) c.waitFor = (Coroutine)y;
-				else if (y is IEnumerator) { c.stack.Push((IEnumerator)y); continue; }
 				return;
 			}
 			c.done = true;
@@ -207,14 +200,6 @@ namespace UnityEngine
 					if (mi.Name == name && mi.GetParameters().Length == args) { m = mi; break; }
 			return methods[key] = m;
 		}
-		internal static Type FindType(string name)
-		{
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies()) {
-				Type t = a.GetType(name);
-				if (t != null) return t;
-			}
-			return null;
-		}
 	}
 
 	public static class Time
@@ -224,8 +209,6 @@ namespace UnityEngine
 		public static float timeScale = 1;
 		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; internal set; }
-		public static float realtimeSinceStartup { get { return (float)(DateTime.Now - start).TotalSeconds; } }
-		static DateTime start = DateTime.Now;
 	}
 
 	public static class Application
@@ -233,18 +216,14 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
 		public static void LoadLevel(int index) { Engine.pendingLevel = Engine.sceneOrder[index]; }
 		public static int loadedLevel { get { return Engine.loadedLevel; } }
-		public static string loadedLevelName { get { return Engine.loadedLevel < 0 ? "" : Engine.sceneOrder[Engine.loadedLevel]; } }
 		public static bool isPlaying { get { return true; } }
 		public static bool isPlayer { get { return true; } }
 		public static bool isEditor { get { return false; } }
-		public static void Quit() { Engine.Quit(); }
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 		public static void Break() { }
 	}
 
@@ -253,18 +232,11 @@ namespace UnityEngine
 		static Dictionary<string, object> prefs = new Dictionary<string, object>();
 		static T Get<T>(string key, T def) { object v; return prefs.TryGetValue(key, out v) && v is T ? (T)v : def; }
 		public static int GetInt(string key) { return Get(key, 0); }
-		public static int GetInt(string key, int def) { return Get(key, def); }
 		public static void SetInt(string key, int value) { prefs[key] = value; }
 		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float def) { return Get(key, def); }
-		public static void SetFloat(string key, float value) { prefs[key] = value; }
 		public static string GetString(string key) { return Get(key, ""); }
-		public static string GetString(string key, string def) { return Get(key, def); }
 		public static void SetString(string key, string value) { prefs[key] = value; }
-		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { prefs.Remove(key); }
 		public static void DeleteAll() { prefs.Clear(); }
-		public static void Save() { }
 		/// <summary>The stand-in's own: every key and value, for the host.</summary>
 		public static IDictionary<string, object> All { get { return prefs; } }
 	}
@@ -272,7 +244,6 @@ namespace UnityEngine
 	public static class Resources
 	{
 		public static Object Load(string path) { return Engine.Loader == null ? null : Engine.Loader(path); }
-		public static Object Load(string path, Type type) { Object o = Load(path); return type.IsInstanceOfType(o) ? o : null; }
 	}
 
 	public static class Random
@@ -281,7 +252,6 @@ namespace UnityEngine
 		public static int seed { set { rng = new System.Random(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 
 	public static class Screen

@@ -30,9 +30,8 @@ namespace UnityEngine
 		public static int touchCount { get { return Engine.touches.Length; } }
 		public static Touch GetTouch(int index) { return Engine.touches[index]; }
 		public static Touch[] touches { get { return (Touch[])Engine.touches.Clone(); } }
-		public static Vector3 acceleration { get { return Engine.Acceleration; } }
 		/// <summary>On a phone the first touch is the mouse.</summary>
-		public static Vector3 mousePosition { get { return Engine.touches.Length > 0 ? (Vector3)Engine.touches[0].position : Engine.MousePosition; } }
+		public static Vector3 mousePosition { get { return Engine.touches.Length > 0 ? (Vector3)Engine.touches[0].position : Vector3.zero; } }
 		public static bool GetKeyDown(string name) { return Engine.keysDown.Contains(name); }
 	}
 
@@ -65,7 +64,6 @@ namespace UnityEngine
 		public static iPhoneKeyboard current;
 		public string text = "";
 		public bool done;
-		public bool active = true;
 		public static iPhoneKeyboard Open(string text, iPhoneKeyboardType type, bool autocorrection, bool multiline)
 		{
 			return current = new iPhoneKeyboard { text = text };

@@ -43,19 +43,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public static void Destroy(Object o)
-		{
-			if (!o) return;
-			GameObject go = o as GameObject;
-			if (go != null) go.DestroyTree();
-			else {
-				Component c = o as Component;
-				if (c != null) c.gameObject.components.Remove(c);
-				o.destroyed = true;
-			}
-		}
-		public static void DestroyImmediate(Object o) { Destroy(o); }
-
 		public static Object Instantiate(Object original) { return Instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
@@ -92,7 +79,7 @@ namespace UnityEngine
 
 		static GameObject CopyObject(GameObject src, Transform parent, Dictionary<object, object> map, List<GameObject> all)
 		{
-			GameObject go = new GameObject(src.name, false);
+			GameObject go = new GameObject(src.name);
 			go.tag = src.tag;
 			go.activeSelf = src.activeSelf;
 			map[src] = go;
@@ -151,19 +138,12 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		internal bool activeSelf = true;
 		public string tag = "Untagged";
-		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name) : this(name, true) { }
-		internal GameObject(string name, bool awake)
+		public GameObject(string name)
 		{
 			this.name = name;
 			Engine.objects.Add(this);
 			AddComponent(typeof(Transform));
-		}
-		public GameObject(string name, params Type[] types) : this(name)
-		{
-			foreach (Type t in types) AddComponent(t);
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
@@ -195,7 +175,6 @@ namespace UnityEngine
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(string className) { return AddComponent(Engine.FindType(className)); }
 
 		public Component GetComponent(Type type)
 		{
@@ -208,7 +187,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (c.GetType().Name == type) return c;
 			return null;
 		}
-		public Component[] GetComponents(Type type) { return components.FindAll(c => type.IsInstanceOfType(c)).ToArray(); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
@@ -217,26 +195,12 @@ namespace UnityEngine
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-
-		public void SendMessage(string method) { foreach (Component c in components.ToArray()) { MonoBehaviour mb = c as MonoBehaviour; if (mb != null) mb.Call(method); } }
 
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Engine.objects)
 				if (go.activeSelf && !go.destroyed && go.name == name) return go;
 			return null;
-		}
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.objects)
-				if (go.activeSelf && !go.destroyed && go.tag == tag) return go;
-			return null;
-		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.objects.FindAll(go => go.activeSelf && !go.destroyed && go.tag == tag).ToArray();
 		}
 
 		internal void AwakeTree()
@@ -269,7 +233,6 @@ namespace UnityEngine
 		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
 		public GUIText guiText { get { return gameObject.guiText; } }
 		public Collider collider { get { return gameObject.collider; } }
-		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
@@ -280,12 +243,6 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		public bool enabled = true;
-	}
-
-	public class Rigidbody : Component
-	{
-		public bool isKinematic;
-		public bool useGravity;
 	}
 
 	public class YieldInstruction { }
@@ -300,10 +257,9 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal string methodName;
-		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
+		internal IEnumerator routine;
 		internal float wakeAt;
 		internal bool done;
-		internal Coroutine waitFor;
 		internal int frame;
 	}
 
@@ -312,9 +268,6 @@ namespace UnityEngine
 	{
 		public AddComponentMenu(string menuName) { }
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class HideInInspector : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class SerializeField : Attribute { }
@@ -338,16 +291,9 @@ namespace UnityEngine
 			c.methodName = methodName;
 			return c;
 		}
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			Coroutine c = StartCoroutine((IEnumerator)Call(methodName, value));
-			c.methodName = methodName;
-			return c;
-		}
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { owner = this };
-			c.stack.Push(routine);
+			Coroutine c = new Coroutine { owner = this, routine = routine };
 			coroutines.Add(c);
 			Engine.Step(c);
 			return c;
@@ -374,9 +320,10 @@ namespace UnityEngine
 		public bool IsInvoking() { return invokes.Count > 0; }
 
 		public static void print(object message) { Debug.Log(message); }
+
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal List<Transform> children = new List<Transform>();
 		private Transform parentT;
@@ -398,15 +345,6 @@ namespace UnityEngine
 			parentT = p;
 			if (p != null) p.children.Add(this);
 		}
-		public Transform root { get { return parentT == null ? this : parentT.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-		public Transform Find(string name)
-		{
-			foreach (Transform c in children) if (c.name == name) return c;
-			return null;
-		}
 
 		public Vector3 position {
 			get { return parentT == null ? localPosition : parentT.TransformPoint(localPosition); }
@@ -416,7 +354,6 @@ namespace UnityEngine
 			get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
 			set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
 		}
-		public Vector3 lossyScale { get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); } }
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -435,7 +372,6 @@ namespace UnityEngine
 			return new Vector3(Div(l.x, localScale.x), Div(l.y, localScale.y), Div(l.z, localScale.z));
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public void LookAt(Transform target) { if (target) LookAt(target.position); }
 		public void LookAt(Vector3 point)
@@ -449,9 +385,5 @@ namespace UnityEngine
 			position = point + q * (position - point);
 			rotation = q * rotation;
 		}
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Translate(Vector3 d) { position += rotation * d; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 	}
 }
