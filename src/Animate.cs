@@ -22,11 +22,13 @@ public class Animate : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Raised once with the tween id after the end value is set; a replaced tween raises nothing.
+	/// Raised once with the tween id after the end value is set, or when a tween of another id
+	/// replaces it; a tween restarted under the same id raises nothing for the old run.
 	/// </summary>
 	public event AnimateEventHandler Finished;
 
-	// One list per kind; a new tween replaces the one on the same target in its list.
+	// One list per kind; a new tween replaces the one on the same target in its list, and a replaced
+	// tween of another id has ended: it reports Finished once the new tween is in place.
 	private List<BaseTweenObject> moves = new List<BaseTweenObject>();
 	private List<BaseTweenObject> scales = new List<BaseTweenObject>();
 	private List<BaseTweenObject> alphas = new List<BaseTweenObject>();
@@ -62,8 +64,10 @@ public class Animate : MonoBehaviour {
 		tw.duration = duration;
 		tw.delay = delay;
 		tw.ease = ease;
-		list.RemoveAll(delegate(BaseTweenObject o) { return o.target == target; });
+		BaseTweenObject old = list.Find(delegate(BaseTweenObject o) { return o.target == target; });
+		list.Remove(old);
 		list.Add(tw);
+		if(old != null && old.id != id && Finished != null) Finished(old.id);
 	}
 
 	void Update() {

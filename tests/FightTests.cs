@@ -85,6 +85,22 @@ public class FightTests
 	}
 
 	[Fact]
+	public void APunchThatLandsWhileTheComputerWalksInEndsItsWalkSoItAttacksAgainAndSwipesStep()
+	{
+		Player p = Fight(2, 0);
+		string me = Box.pla1Name, him = Box.pla2Name;
+		p.Run(Swipe(0, -60));
+		Until(p, () => Box.actualAnim2 == "walk_forward");
+		p.Run("tap 2\nreach " + me + "LHand " + him + "Head\nreach " + me + "LHand " + me + "Target");
+		Assert.Equal(0.97f, Gui.HpBarRight.localScale.x, 4);
+		Until(p, () => Array.IndexOf(punches, Box.actualAnim2) >= 0);
+		p.Run("wait 0.5");
+		Vector3 before = Box.player.transform.position;
+		p.Run(Swipe(0, 60) + "\nwait 0.5");
+		Assert.NotEqual(before, Box.player.transform.position);
+	}
+
+	[Fact]
 	public void TiltDodgesAndTheComputerAttacksGuardsAndStepsBack()
 	{
 		Player p = Fight(1, 5);

@@ -53,15 +53,20 @@ public class TweenTests
 	}
 
 	[Fact]
-	public void SecondMoveReplacesFirstWhichReportsNothing()
+	public void MoveOfAnotherIdEndsTheRunningOneWhichReportsWhenReplacedAndSameIdRestartsSilently()
 	{
 		Transform t = Setup();
 		a.MoveTo("first", t, new Vector3(10, 0, 0), 1f, 0f, Ease.Linear);
 		Run(0.2f);
+		Assert.Empty(done);
 		a.MoveTo("second", t, new Vector3(-10, 0, 0), 0.5f, 0f, Ease.Linear);
+		Assert.Equal(new[] { "first" }, done);
+		Run(0.2f);
+		a.MoveTo("second", t, new Vector3(-20, 0, 0), 0.5f, 0f, Ease.Linear);
+		Assert.Equal(new[] { "first" }, done);
 		Run(1.5f);
-		Assert.Equal(new[] { "second" }, done);
-		Assert.Equal(-10f, t.position.x);
+		Assert.Equal(new[] { "first", "second" }, done);
+		Assert.Equal(-20f, t.position.x);
 	}
 
 	[Fact]
