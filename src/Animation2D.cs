@@ -645,9 +645,10 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
     	if (trans == null) trans = gameObject.transform;
     	if (ren == null) ren = gameObject.renderer;
     	
-    	// A running player gets a per-instance material copy so that colour and UV changes do not
-    	// leak to other objects. In the editor the shared asset is edited instead.
-    	if (Application.isPlayer)
+    	// A running game, in a player or in the editor's play mode, gets a per-instance material copy
+    	// so that colour and UV changes do not leak to other objects. In edit mode the shared asset is
+    	// edited instead.
+    	if (Application.isPlaying)
 		{
 			mat = ren.material;
 		}

@@ -37,11 +37,11 @@ public class CameraScrolling : MonoBehaviour {
 	/// springiness, about 3/60 = 0.05 at 60 fps, closes 5% of the remaining gap each frame.
 	/// </summary>
 	void LateUpdate () {
-		// A tilt x of 0.5 with inputSensivity 4 gives defaultDistance + 2; the clamp caps the
-		// shift at plus or minus 4.
+		// A tilt x of 0.5 with inputSensivity 4 and the default sens gives defaultDistance + 2; the
+		// clamp caps the shift at plus or minus 4, or more with a higher saved sensitivity.
 		currentDistance = defaultDistance
 			// take device accelerometer's x component, convert it to -1, 1 range and multiply it by input sensivity
-			+ (Mathf.Clamp(iPhoneInput.acceleration.x, -1, 1) * inputSensivity);
+			+ (Mathf.Clamp(iPhoneInput.acceleration.x, -1, 1) * (inputSensivity + sens));
 		//get the goal position of the camera
 		Vector3 goalPosition = GetGoalPosition();
 		//lerp to the goal position 

@@ -354,26 +354,32 @@ public class boxMenu : MonoBehaviour {
 	
 	#region netw
 	/// <summary>
-	/// Removes a peer from the list, then compacts the list so the filled slots stay at the front.
-	/// Each later entry shifts into the first gap and its old row is hidden. u counts the filled
-	/// slots.
+	/// Removes a peer from the list and hides its row, then compacts the list so the filled slots
+	/// stay at the front. Each later entry shifts into the first gap, which shows again, and its old
+	/// row is hidden. u counts the filled slots.
 	/// </summary>
 	private void Guest_PeerUnavailable(string peerID) {
 		if(moznaWyswPeer){
 			for(int i=0;i<devicesID.Length;i++){
-				if(peerID == devicesID[i]) { devicesID[i] = null; u--; break;}
+				if(peerID == devicesID[i]) { devicesID[i] = null; u--;
+					devicesName[i].gameObject.SetActiveRecursively(false);
+					devicesRect[i].gameObject.SetActiveRecursively(false);
+					break;}
 			}
 			for(int j=0;j<devicesID.Length;j++){
 				if(devicesID[j] == null && j < devicesID.Length-1){
 					for(int k=j+1;k<devicesID.Length;k++){
 						if(devicesID[k]!=null){
 							devicesID[j] = devicesID[k];
+							devicesName[j].gameObject.SetActiveRecursively(true);
+							devicesRect[j].gameObject.SetActiveRecursively(true);
 							devicesName[j].text = devicesName[k].text;
 							devicesID[k] = null;
 							
 							devicesName[k].text = string.Empty;
 							devicesName[k].text = null;
 							devicesName[k].gameObject.SetActiveRecursively(false);
+							devicesRect[k].gameObject.SetActiveRecursively(false);
 							break;
 						}
 					}//for 2

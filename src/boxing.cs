@@ -2010,7 +2010,8 @@ public class boxing : MonoBehaviour
 	/// because both ready flags are cleared after it starts.
 	/// </summary>
 	bool multiFirst;
-	void FixedUpdate () {
+	// Runs every frame, so each touch phase is seen exactly once whatever the physics step rate.
+	void Update () {
 
 		if (Multi && !multiFirst){
 			// The countdown starts only after this side finished its intro fade (multiReady) and
@@ -2103,7 +2104,7 @@ public class boxing : MonoBehaviour
 
 		//zapisywanie tapnięć
 		touchesCount = iPhoneInput.touchCount;
-		// timeHit is stamped every step; offense compares it with timeHitZero to measure how long
+		// timeHit is stamped every frame; offense compares it with timeHitZero to measure how long
 		// a button was held.
 		timeHit = Time.time;
 		if (gameStart){
@@ -2114,6 +2115,6 @@ public class boxing : MonoBehaviour
 			defense();
  			moveArrow();
 		}
-	} // end FixedUpdate
+	} // end Update
 	
 }

@@ -174,14 +174,14 @@ public class gui_box : MonoBehaviour
 	void MenuGame()
 	{
 			// Each new single touch advances one how-to slide; after the last slide, showHowTo
-			// returns to the pause menu.
+			// returns to the pause menu, whose buttons answer only a touch that begins later.
 			if (menuHowTo && iPhoneInput.touchCount == 1) {
 			if (iPhoneInput.GetTouch(0).phase == iPhoneTouchPhase.Began) {
 				howToEkran++;
 				showHowTo();
 			}
 		}
-		if ( menuActive && iPhoneInput.touchCount == 1) {
+		else if ( menuActive && iPhoneInput.touchCount == 1 && iPhoneInput.GetTouch(0).phase == iPhoneTouchPhase.Began) {
 			
 			// Each tagged button is tested with its own raycast against the GUI camera.
 			ray = GameObject.Find("guiCamera").camera.ScreenPointToRay(new Vector3(iPhoneInput.GetTouch(0).position.x, iPhoneInput.GetTouch(0).position.y, 0));

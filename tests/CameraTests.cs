@@ -91,5 +91,11 @@ public class CameraTests
 		Assert.Equal(7, c.transform.position.z, 2);
 		p.Run("tilt 3 0\nwait 3");
 		Assert.Equal(9, c.transform.position.z, 2);
+		// A saved sensitivity above the default 0.5 widens the shift by the difference.
+		PlayerPrefs.All["sensivity"] = 1f;
+		CameraScrolling d = new GameObject("tiltCamera2").AddComponent<CameraScrolling>();
+		d.target = target; d.defaultDistance = -5;
+		p.Run("wait 5");
+		Assert.Equal(9.5f, d.transform.position.z, 2);
 	}
 }

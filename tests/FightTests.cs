@@ -52,6 +52,23 @@ public class FightTests
 		Assert.Equal("standing", Box.player.animation.currentClip);
 	}
 
+	/// <summary>At 60 frames a second a sixth of the frames run no physics step: every quick tap still jabs.</summary>
+	[Fact]
+	public void EachQuickTapJabsWhateverTheFrameRate()
+	{
+		Player p = Fight(0, 1);
+		Engine.FrameTime = 1f / 60;
+		try {
+			for (int i = 0; i < 6; i++) {
+				p.Run("tap 2");
+				Assert.Equal("left_jab", Box.actualAnim);
+				p.Run("wait 1");
+			}
+		} finally {
+			Engine.FrameTime = 1f / 30;
+		}
+	}
+
 	[Fact]
 	public void FiveGuardedHitsBreakTheGuardAndTheCountdownGivesItBack()
 	{

@@ -74,11 +74,13 @@ public class HudTests
 	public void HowToShowsSixSlidesThenThePauseMenuAndMainTitleLoadsTheMenu()
 	{
 		Player p = Fight();
-		p.Run("tap pause\ntap howtoButton");
+		p.Run("tap pause");
+		Vector2 c = Player.ScreenPoint("continueButton"); // the last slide's tap lands there and does not press it
+		p.Run("tap howtoButton");
 		Assert.Null(Go("continueButton"));
 		for (int i = 0; i < 6; i++) {
 			for (int j = 0; j < 6; j++) Assert.Equal(i == j, (bool)Go("howTo" + j));
-			p.Run("touch 240 160\nlift");
+			p.Run("touch " + (int)c.x + " " + (int)c.y + "\nlift");
 		}
 		for (int j = 0; j < 6; j++) Assert.Null(Go("howTo" + j));
 		Assert.True(Go("continueButton") && Go("semi") && Time.timeScale == 0);

@@ -102,6 +102,45 @@ tap select_char
 		Assert.Matches("until nothing: not reached\\s+Jap .*clip=left_super_punch", go);
 	}
 
+	/// <summary>The guest's list of devices, here advertised by this process: a device that goes leaves no row behind.</summary>
+	[Fact]
+	public void TheDeviceListCompactsWhenADeviceGoes()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "devices-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		Environment.SetEnvironmentVariable("GAMEKIT_DIR", dir);
+		Player p = new Player(new StringWriter());
+		try {
+			p.Start();
+			p.Run(Versus + "tap joingame");
+			for (int i = 0; i < 3; i++) {
+				File.WriteAllText(Path.Combine(dir, (i + 1).ToString()), Process.GetCurrentProcess().Id + "\n" + "ABC"[i] + "\n");
+				p.Run("until " + (i + 1) + "dev 5");
+			}
+			File.Delete(Path.Combine(dir, "1"));
+			p.Run("until nothing 1");
+			Assert.Equal("B C", Rows());
+			File.Delete(Path.Combine(dir, "3"));
+			p.Run("until nothing 1");
+			Assert.Equal("B", Rows());
+		} finally {
+			GKExtension.Instance.Disconnect();
+			Environment.SetEnvironmentVariable("GAMEKIT_DIR", null);
+			Directory.Delete(dir, true);
+		}
+	}
+
+	/// <summary>The rows shown, by name; "?" where only a row's name or only its button shows.</summary>
+	static string Rows()
+	{
+		var rows = new System.Collections.Generic.List<string>();
+		for (int i = 0; i < 4; i++) {
+			UnityEngine.GameObject name = UnityEngine.GameObject.Find("deviceName" + i), button = UnityEngine.GameObject.Find((i + 1) + "dev");
+			if (name || button) rows.Add(name && button ? name.GetComponent<UnityEngine.TextMesh>().text : "?");
+		}
+		return string.Join(" ", rows);
+	}
+
 	static Process Start(string dir, string name, string script, StringBuilder output)
 	{
 		string file = Path.Combine(dir, name + ".txt");
