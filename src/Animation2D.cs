@@ -1046,11 +1046,10 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 			return;
 		}
     	
-    	// The sprite is placed at origin and turned to face the camera. Any Position set before
-    	// this is lost.
+    	// The sprite is turned to face the camera and, unless keepPosition is set, placed at origin.
     	if (evt.Frames != null && evt.Frames.Length > StartFrame)
     	{
-			Position = new Vector3(0, 0, 0);
+			if (!keepPosition) Position = new Vector3(0, 0, 0);
 			transform.localRotation = Quaternion.Euler(new Vector3(0, 180, 0));  // rotate to face camera
     		SetFrameInEdit(evt.Frames[StartFrame]);
 	    }
@@ -1612,12 +1611,12 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
     
     public static Animation2D Clone(Animation2D Source, string name, CloneMode mode)
     {
-    	return Clone(Source, name, Source.transform.localPosition, mode);
+    	return Clone(Source, name, Source.transform.position, mode);
     }
     
     public static Animation2D Clone(Animation2D Source, string name)
     {
-    	return Clone(Source, name, Source.transform.localPosition, CloneMode.Default);
+    	return Clone(Source, name, Source.transform.position, CloneMode.Default);
     }
     
     public static Animation2D Clone(Animation2D Source, string name, Vector3 vec)
@@ -1658,7 +1657,7 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
     public static void CloneMaterial(ref Animation2D anim)
     {
     	// clone its material!
-		Material mat = anim.gameObject.renderer.material;
+		Material mat = anim.gameObject.renderer.sharedMaterial;
 		Material mat2 = null; 
 		if (mat == null)
 		{

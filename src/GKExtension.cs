@@ -165,46 +165,46 @@ public class GKExtension : MonoBehaviour {
     }
 
     /// <summary>
-    /// Called from native code. Each On* goes through Instance and does nothing when no handler is
-    /// attached.
+    /// Called from native code. Each On* goes through Instance and does nothing when the scene has
+    /// no instance or no handler is attached.
     /// </summary>
     public static void OnDataReceived(byte[] data) {
-        if (GKExtension.Instance.dataReceived != null)
+        if (GKExtension.Instance != null && GKExtension.Instance.dataReceived != null)
             GKExtension.Instance.dataReceived(data);
     }
 
     public static void OnPeerAvailable(string peerID) {
-        if (GKExtension.Instance.peerAvailable != null)
+        if (GKExtension.Instance != null && GKExtension.Instance.peerAvailable != null)
             GKExtension.Instance.peerAvailable(peerID);
     }
 
     public static void OnPeerUnavailable(string peerID) {
-        if (GKExtension.Instance.peerUnavailable != null)
+        if (GKExtension.Instance != null && GKExtension.Instance.peerUnavailable != null)
             GKExtension.Instance.peerUnavailable(peerID);
     }
 
     public static void OnPeerConnected(string peerID) {
-        if (GKExtension.Instance.peerConnected != null)
+        if (GKExtension.Instance != null && GKExtension.Instance.peerConnected != null)
             GKExtension.Instance.peerConnected(peerID);
     }
 
     public static void OnPeerDisconnected(string peerID) {
-        if (GKExtension.Instance.peerDisconnected != null)
+        if (GKExtension.Instance != null && GKExtension.Instance.peerDisconnected != null)
             GKExtension.Instance.peerDisconnected(peerID);
     }
 
     public static void OnConnectionRequested(string peerID) {
-        if (GKExtension.Instance.connectionRequested != null)
+        if (GKExtension.Instance != null && GKExtension.Instance.connectionRequested != null)
             GKExtension.Instance.connectionRequested(peerID);
     }
 
     public static void OnConnectionFailed(string peerID) {
-        if (GKExtension.Instance.connecionFailed != null)
+        if (GKExtension.Instance != null && GKExtension.Instance.connecionFailed != null)
             GKExtension.Instance.connecionFailed(peerID);
     }
 
     public static void OnSessionLost() {
-        if (GKExtension.Instance.sessionLost != null)
+        if (GKExtension.Instance != null && GKExtension.Instance.sessionLost != null)
             GKExtension.Instance.sessionLost();
     }
 }

@@ -312,9 +312,6 @@ public class bokser : MonoBehaviour {
 								if (gameObject.name == box.pla2Name + "RHand") {
 										if (box.actualAnim2 == "right_jab" || box.actualAnim2 == "super_power1" || box.actualAnim2 == "super_power2" || box.actualAnim2 == "super_power3" || box.actualAnim2 == "left_super_punch"|| box.actualAnim2 == "right_super_punch") {
 												pl2HitToPl1 ("dmg_face_to_right", 1);
-												// This plays the hit sound a second time on top of
-												// the one played inside pl2HitToPl1.
-												box.hit_s(0);
 												return;
 										}
 								}
@@ -327,9 +324,7 @@ public class bokser : MonoBehaviour {
 												return;
 										}
 								}
-								// Either glove of player 2 may land a right hook body hit here,
-								// unlike player 1, who needs the right glove.
-								if (gameObject.name == box.pla2Name + "LHand" || gameObject.name == box.pla2Name + "RHand") {
+								if (gameObject.name == box.pla2Name + "RHand") {
 										if (box.actualAnim2 == "right_hook" || box.actualAnim2 == "super_power1" || box.actualAnim2 == "super_power2" || box.actualAnim2 == "super_power3"|| box.actualAnim2 == "right_super_punch") {
 												pl2HitToPl1 ("dmg_body_to_right", 2);
 												return;

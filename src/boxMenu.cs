@@ -1110,10 +1110,10 @@ public class boxMenu : MonoBehaviour {
 			for(int i=0;i<menu_gl.Length;i++){
 				vec_menuGl[i].y+=30;
 			}
-			Animate.Instance.MoveTo("m0h", menu_gl[4].gameObject.transform, vec_menuGl[0], 0.5f, 0f, Ease.EaseInBack);//back double angle
-			Animate.Instance.MoveTo("m1h", menu_gl[3].gameObject.transform, vec_menuGl[1], 0.5f, 0.1f, Ease.EaseInBack);
+			Animate.Instance.MoveTo("m0h", menu_gl[4].gameObject.transform, vec_menuGl[4], 0.5f, 0f, Ease.EaseInBack);//back double angle
+			Animate.Instance.MoveTo("m1h", menu_gl[3].gameObject.transform, vec_menuGl[3], 0.5f, 0.1f, Ease.EaseInBack);
 			Animate.Instance.MoveTo("m2h", menu_gl[2].gameObject.transform, vec_menuGl[2], 0.5f, 0.2f, Ease.EaseInBack);
-			Animate.Instance.MoveTo("m3h", menu_gl[1].gameObject.transform, vec_menuGl[3], 0.5f, 0.3f, Ease.EaseInCirc);
+			Animate.Instance.MoveTo("m3h", menu_gl[1].gameObject.transform, vec_menuGl[1], 0.5f, 0.3f, Ease.EaseInCirc);
 			Animate.Instance.MoveTo("m4h", menu_gl[0].gameObject.transform, vec_menuGl[0], 0.5f, 0.4f, Ease.EaseInCirc);
 			for(int i=0;i<menu_gl.Length;i++){
 				vec_menuGl[i].y-=30;

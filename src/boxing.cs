@@ -236,7 +236,7 @@ public class boxing : MonoBehaviour
 			hit_sound.volume = 0;
 		}
 		if (boxMenu.SoundsPrefs("0") == 0){
-			hit_sound.volume = 1;
+			otherS.volume = 1;
 			hit_sound.volume = 1;
 		}
 
@@ -1528,7 +1528,7 @@ public class boxing : MonoBehaviour
 						
 						//////////////
 						if (Multi){
-							Send (4);
+							Send (7);
 						}
 						////////////
 
@@ -1553,7 +1553,7 @@ public class boxing : MonoBehaviour
 	}
 	/// <summary>
 	/// Computer opponent walks forward only when the short ray toward player 1 from its feet height
-	/// hits nothing or hits something other than player 1's "Cap" collider.
+	/// hits nothing or only colliders other than player 1's "Cap" collider; it then starts one walk.
 	/// </summary>
 	private void player2Move(){
 
@@ -1591,12 +1591,13 @@ public class boxing : MonoBehaviour
 						break;
 					}
 
-					else {
+					else if (i == hits2.Length - 1) {
 						StopCoroutine("player2HitCor");
 
 						actualAnim2 = "walk_forward";
 						player2.animation.Play("walk_forward");
 						corDmg();
+						pl2RuszaSie = true;
 						Animate.Instance.MoveTo("walk2",player2.transform, kierunekPlayer2[0].transform.position, 0.4f, 0.1f, Ease.Linear);
 					}
 				}
@@ -1624,7 +1625,7 @@ public class boxing : MonoBehaviour
 				
 				break;
 			}
-			else{
+			else if (i == hits.Length - 1){
 				move();
 				player.animation.Play(moveEvent);
 				actualAnim = moveEvent;
@@ -2069,6 +2070,7 @@ public class boxing : MonoBehaviour
 		//unlock block
 		if (block){
 			if (touchesCount != 2){
+				CancelInvoke("start_block");
 				actualAnim = "standing";
 				player.animation.Play("standing");
 				block = false;
@@ -2092,9 +2094,7 @@ public class boxing : MonoBehaviour
 		}
 		
 		if (touchesCount != 2){
-			// The literal starts with a tab, so it never equals "guard_loop" and this branch does
-			// not run.
-			if (actualAnim == "	guard_loop"){
+			if (actualAnim == "guard_loop"){
 				actualAnim = "standing";
 				player.animation.Play("standing");
 				gui.hideGuardCount("left");
