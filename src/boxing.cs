@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Collections;
 using System.Text;
-using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using System;
 using UnityEngine;
 
