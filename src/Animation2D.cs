@@ -76,8 +76,8 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 	
 			float _fRadAngle = (angle * 3.1415926f) / 180.0f;
 			
-			float _cosAngle = (float)Math.Cos((double)_fRadAngle);
-			float _sinAngle = (float)Math.Sin((double)_fRadAngle);
+			float _cosAngle = (float)Math.Cos(_fRadAngle);
+			float _sinAngle = (float)Math.Sin(_fRadAngle);
 	
 			// Rotates the anchor offset by the frame angle so the frame turns around its anchor
 			// and not its center. At angle 0 this reduces to CorrectX = AnchorX and CorrectY =
@@ -908,8 +908,8 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 		{
 			float fAngle = frame.Angle + Angle;
 			float _fRadAngle = (fAngle * 3.1415926f) / 180.0f;
-			float _cosAngle = (float)Math.Cos((double)_fRadAngle);
-			float _sinAngle = (float)Math.Sin((double)_fRadAngle);
+			float _cosAngle = (float)Math.Cos(_fRadAngle);
+			float _sinAngle = (float)Math.Sin(_fRadAngle);
 			
 			float ax = frame.AnchorX * ScaleX;
 			float ay = frame.AnchorY * ScaleY;
@@ -1069,8 +1069,8 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 		{
 			float fAngle = frame.Angle + Angle;
 			float _fRadAngle = (fAngle * 3.1415926f) / 180.0f;
-			float _cosAngle = (float)Math.Cos((double)_fRadAngle);
-			float _sinAngle = (float)Math.Sin((double)_fRadAngle);
+			float _cosAngle = (float)Math.Cos(_fRadAngle);
+			float _sinAngle = (float)Math.Sin(_fRadAngle);
 			
 			float ax = frame.AnchorX * ScaleX;
 			float ay = frame.AnchorY * ScaleY;
@@ -1209,8 +1209,8 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 		Vector3 Position = Vector3.zero;
 		float fAngle = frame.Angle + Angle;
 		float _fRadAngle = (fAngle * 3.1415926f) / 180.0f;
-		float _cosAngle = (float)Math.Cos((double)_fRadAngle);
-		float _sinAngle = (float)Math.Sin((double)_fRadAngle);
+		float _cosAngle = (float)Math.Cos(_fRadAngle);
+		float _sinAngle = (float)Math.Sin(_fRadAngle);
 		
 		float ax = frame.AnchorX * ScaleX;
 		float ay = frame.AnchorY * ScaleY;
@@ -1628,7 +1628,7 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
     {
 		// Instantiate copies the serialized fields, but Position, Events and Textures are not
 		// serialized, so they are copied by hand or reloaded in Awake.
-		GameObject go = (GameObject)(Instantiate(Source.gameObject, vec, Source.transform.rotation) as GameObject);
+		GameObject go = (GameObject)Instantiate(Source.gameObject, vec, Source.transform.rotation);
 		go.transform.parent = Source.gameObject.transform.parent;
 		if (StringHelper.IsNullOrEmpty(name))
 		{
@@ -1664,7 +1664,7 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 			return;
 		}
 		// The copy is named after the object, which makes per-clone materials easy to tell apart.
-		mat2 = (Material)(Instantiate(mat) as Material);
+		mat2 = (Material)Instantiate(mat);
 		mat2.name = "Material_" + anim.gameObject.name;
 		anim.gameObject.renderer.material = mat2;
 		anim.mat = mat2;

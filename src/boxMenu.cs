@@ -209,7 +209,7 @@ public class boxMenu : MonoBehaviour {
 		PlayerPrefs.SetInt("SoundsPrefs"+name,stan);
 	}
 	public static int SoundsPrefs(string name){
-		return PlayerPrefs.GetInt("SoundsPrefs"+name.ToString());
+		return PlayerPrefs.GetInt("SoundsPrefs"+name);
 	}
 	#endregion prefsList
 	
@@ -1382,13 +1382,13 @@ public class boxMenu : MonoBehaviour {
 						ray = camera.ScreenPointToRay(new Vector3(Input.GetTouch(0).position.x, Input.GetTouch(0).position.y, 0));
 						if (Physics.Raycast(ray, out hit)) {
 							if(hit.transform.tag == "sliderl"){
-								vec_touch_zero = (Vector3)Input.GetTouch(0).position;
+								vec_touch_zero = Input.GetTouch(0).position;
 								strona=1;
 							}
 						}
 						if (Physics.Raycast(ray, out hit)) {
 							if(hit.transform.tag == "sliderr"){
-								vec_touch_zero = (Vector3)Input.GetTouch(0).position;
+								vec_touch_zero = Input.GetTouch(0).position;
 								strona=2;
 							}
 						}

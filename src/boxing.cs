@@ -1268,18 +1268,18 @@ public class boxing : MonoBehaviour
 		//trafienie
 		if (data.Length == 4 && BitConverter.ToInt32(data, 0) == 20){
 			// Rus, Ger and Eng take 0.03 damage per hit; every other boxer takes 0.02.
-			if ((player).name != "Rus" && (player).name != "Ger" && (player).name != "Eng"){
+			if (player.name != "Rus" && player.name != "Ger" && player.name != "Eng"){
 				gui.showHp("left", 0.02f);
 			}
-			if ((player.name == "Rus" || player.name == "Ger" || player.name == "Eng")){
+			if (player.name == "Rus" || player.name == "Ger" || player.name == "Eng"){
 				gui.showHp("left", 0.03f);
 			}
 		}
 		if (data.Length == 4 && BitConverter.ToInt32(data, 0) == 21){
-			if ((player2).name != "Rus" && (player2).name != "Ger" && (player2).name != "Eng"){
+			if (player2.name != "Rus" && player2.name != "Ger" && player2.name != "Eng"){
 				gui.showHp("right", 0.02f);
 			}
-			if ((player2.name == "Rus" || player2.name == "Ger" || player2.name == "Eng")){
+			if (player2.name == "Rus" || player2.name == "Ger" || player2.name == "Eng"){
 				gui.showHp("right", 0.03f);
 			}
 		}
