@@ -101,7 +101,6 @@ public class AnimationContainer : MonoBehaviour {
 		Animation2DEventFrameInfo[] n = new Animation2DEventFrameInfo[this.Animations.Length+1];
 		this.Animations.CopyTo(n, 0);
 		n[this.Animations.Length] = animInfo;
-		this.Animations = new Animation2DEventFrameInfo[0];
 		this.Animations = n;
   }
   public bool HasAnimation(Animation2DEventFrameInfo info){
@@ -124,7 +123,6 @@ public class AnimationContainer : MonoBehaviour {
 				int restCount = this.Animations.Length - index - 1;
 				Array.Copy(this.Animations, index + 1, newer, index, restCount);
 			}
-			this.Animations = new Animation2DEventFrameInfo[0];
 			this.Animations = newer;	
 	    }
   }

@@ -437,9 +437,7 @@ public class boxMenu : MonoBehaviour {
 	/// ready, and 200+n means the sender picked fighter n. For example, fighter 5 is sent as 205.
 	/// </summary>
 	public void Send(int info) {
-		var pom = System.BitConverter.GetBytes(info);
-		buffer = new byte[4];
-		pom.CopyTo(buffer,0);
+		buffer = System.BitConverter.GetBytes(info);
 		GKExtension.Instance.BroadcastData(buffer, buffer.Length, true);
 	}
 	

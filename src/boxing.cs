@@ -492,8 +492,7 @@ public class boxing : MonoBehaviour
 		PlayerPrefs.SetInt("Master",stan);
 	}
 	public static int Master(){
-		int sterowanie = PlayerPrefs.GetInt("Master");
-		return sterowanie;
+		return PlayerPrefs.GetInt("Master");
 	}
 	void testSpeed(){
 		bkg_sound.Play();
@@ -1209,9 +1208,7 @@ public class boxing : MonoBehaviour
 	/// </summary>
 	public void Send (int info) {
 		if (Multi) {
-			byte[] buf = BitConverter.GetBytes (info);
-			buffer = new byte[4];
-			buf.CopyTo (buffer, 0);
+			buffer = BitConverter.GetBytes (info);
 			GKExtension.Instance.BroadcastData (buffer, buffer.Length,true);
 		}
 	}
