@@ -445,10 +445,9 @@ public class boxing : MonoBehaviour
 		StartCoroutine("flash_cor");
 
 		//BUTTONS
-		float wys = Screen.width;
-		var szer = Screen.height;
-		var xm = wys / 6;
-		var ym = wys / 6;
+		float szer = Screen.width;
+		var xm = szer / 6;
+		var ym = szer / 6;
 
 		gobj1 = GameObject.Find("1").guiTexture;
 		gobj1.pixelInset = new Rect(0,0,xm,ym);
@@ -463,29 +462,29 @@ public class boxing : MonoBehaviour
 		GameObject.Find("Text2").guiText.pixelOffset = new Vector2(xm/2,ym + ym/2);
 
 		gobj3 = GameObject.Find("3").guiTexture;
-		gobj3.pixelInset = new Rect(wys - xm,0,xm,ym);
+		gobj3.pixelInset = new Rect(szer - xm,0,xm,ym);
 		right_hook = gobj3.pixelInset;
 		GameObject.Find("Text3").guiText.text = "LBR\nGID";
-		GameObject.Find("Text3").guiText.pixelOffset = new Vector2(wys - xm/2,ym/2);
+		GameObject.Find("Text3").guiText.pixelOffset = new Vector2(szer - xm/2,ym/2);
 
 
 		gobj4 = GameObject.Find("4").guiTexture;
-		gobj4.pixelInset = new Rect(wys - xm,xm,xm,ym);
+		gobj4.pixelInset = new Rect(szer - xm,xm,xm,ym);
 		right_attack=gobj4.pixelInset;
 		GameObject.Find("Text4").guiText.text = "UBR\nGSD";
-		GameObject.Find("Text4").guiText.pixelOffset = new Vector2(wys - xm/2,ym + ym/2);
+		GameObject.Find("Text4").guiText.pixelOffset = new Vector2(szer - xm/2,ym + ym/2);
 
 		gobj5 = GameObject.Find("5").guiTexture;
-		gobj5.pixelInset = new Rect(wys/2 - xm,0,xm,ym);
+		gobj5.pixelInset = new Rect(szer/2 - xm,0,xm,ym);
 		left_def = gobj5.pixelInset;
 		GameObject.Find("Text5").guiText.text = "LD\nDI";
-		GameObject.Find("Text5").guiText.pixelOffset = new Vector2(wys/2 - xm/2,ym/2);
+		GameObject.Find("Text5").guiText.pixelOffset = new Vector2(szer/2 - xm/2,ym/2);
 
 		gobj6 = GameObject.Find("6").guiTexture;
-		gobj6.pixelInset = new Rect(wys/2,0,xm,ym);
+		gobj6.pixelInset = new Rect(szer/2,0,xm,ym);
 		right_def = gobj6.pixelInset;
 		GameObject.Find("Text6").guiText.text = "RD\nDD";
-		GameObject.Find("Text6").guiText.pixelOffset = new Vector2(wys/2 + xm/2,ym/2);
+		GameObject.Find("Text6").guiText.pixelOffset = new Vector2(szer/2 + xm/2,ym/2);
 	}
 
 	public static void Master(int stan){
