@@ -696,12 +696,12 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 		// time.
 		if (CurrentEvent != null)
 		{
-			Frame __frame = CurrentEvent.Frames[CurrentFrame];
+			Frame frame = CurrentEvent.Frames[CurrentFrame];
 			if (Application.isPlaying)
 			{
 				Position = new Vector3(
-					transform.localPosition.x - __frame.FramePos.x,
-					transform.localPosition.y - (ScreenHeight - __frame.FramePos.y),
+					transform.localPosition.x - frame.FramePos.x,
+					transform.localPosition.y - (ScreenHeight - frame.FramePos.y),
 					transform.localPosition.z);
 
 				SetFrame();
@@ -709,11 +709,11 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 			else
 			{
 				Position = new Vector3(
-				transform.localPosition.x - __frame.FramePos.x,
-				transform.localPosition.y - (ScreenHeight - __frame.FramePos.y),
+				transform.localPosition.x - frame.FramePos.x,
+				transform.localPosition.y - (ScreenHeight - frame.FramePos.y),
 				transform.localPosition.z);
 				
-				SetFrameInEdit(__frame);
+				SetFrameInEdit(frame);
 			}
 		}
     }
@@ -760,8 +760,8 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 		}
 		else
 		{
-			Frame __frame = CurrentEvent.Frames[CurrentFrame];
-			SetFrameInEdit(__frame);
+			Frame frame = CurrentEvent.Frames[CurrentFrame];
+			SetFrameInEdit(frame);
 		}
     }
 
