@@ -55,24 +55,23 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 			// Opacity arrives as a byte-range value. For example, 128 becomes about 0.502.
 			Opacity = opacity / 255.0f;
 			
-			// Source pixels map to world units at 0.1, the same factor as ScreenScaleX and
-			// ScreenScaleY.
-			ScaleX = (oryginalWidth * scaleX) * 0.1f;
-			ScaleY = (oryginalHeight * scaleY) * 0.1f;
+			// Source pixels map to world units at ScreenScaleX and ScreenScaleY.
+			ScaleX = (oryginalWidth * scaleX) * ScreenScaleX;
+			ScaleY = (oryginalHeight * scaleY) * ScreenScaleY;
 			Angle = angle;
 			// The anchor is measured from the frame's center, and the Y sign is flipped because
 			// source Y grows downward. Example: width 100, anchorX 20 and scaleX 1 give (50 - 20)
 			// * 0.1 = 3.0.
-			AnchorX = ((0.5f * oryginalWidth - anchorX) * scaleX) * 0.1f;
-			AnchorY = ((0.5f * -oryginalHeight + anchorY) * scaleY) * 0.1f;
-			PositionX = positionX * 0.1f;
-			PositionY = positionY * 0.1f;
+			AnchorX = ((0.5f * oryginalWidth - anchorX) * scaleX) * ScreenScaleX;
+			AnchorY = ((0.5f * -oryginalHeight + anchorY) * scaleY) * ScreenScaleY;
+			PositionX = positionX * ScreenScaleX;
+			PositionY = positionY * ScreenScaleY;
 			
 			float ax = AnchorX;
 			float ay = AnchorY;
 			
-			AncX = anchorX * 0.1f;
-			AncY = anchorY * 0.1f;
+			AncX = anchorX * ScreenScaleX;
+			AncY = anchorY * ScreenScaleY;
 	
 			float _fRadAngle = (angle * 3.1415926f) / 180.0f;
 			
@@ -95,8 +94,8 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 			// 0.75, which selects the top strip of the sheet.
 			TextureOffset.y = (1.0f - TextureScale.y) - top / frameHeight;
 			
-			OryginalSize.x = oryginalWidth * 0.1f;
-			OryginalSize.y = oryginalHeight * 0.1f;
+			OryginalSize.x = oryginalWidth * ScreenScaleX;
+			OryginalSize.y = oryginalHeight * ScreenScaleY;
 	
 			// FramePos is precomputed for the fast path in SetFrame, which is only taken when the
 			// component has no extra angle or scale. It must match the rotated formula at Angle 0
