@@ -67,9 +67,6 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 			PositionX = positionX * ScreenScaleX;
 			PositionY = positionY * ScreenScaleY;
 			
-			float ax = AnchorX;
-			float ay = AnchorY;
-			
 			AncX = anchorX * ScreenScaleX;
 			AncY = anchorY * ScreenScaleY;
 	
@@ -81,8 +78,8 @@ public class Animation2D : MonoBehaviour, IDragObserverClient
 			// Rotates the anchor offset by the frame angle so the frame turns around its anchor
 			// and not its center. At angle 0 this reduces to CorrectX = AnchorX and CorrectY =
 			// AnchorY.
-			CorrectX = ax * _cosAngle + ay * _sinAngle;
-			CorrectY = ay * _cosAngle - ax * _sinAngle;
+			CorrectX = AnchorX * _cosAngle + AnchorY * _sinAngle;
+			CorrectY = AnchorY * _cosAngle - AnchorX * _sinAngle;
 			
 			// A frameWidth of 0 yields infinity or NaN here, so callers must pass non-zero frame
 			// sizes.
