@@ -22,7 +22,7 @@ public class CameraScrolling : MonoBehaviour {
 
 	//Camera scrolling position code
 	void Start () {
-		// load sens setup from PlayerformsPrefs
+		// load sens setup from PlayerPrefs
 		sens = PlayerPrefs.GetFloat("sensivity");
 		// if no value set the sens to 0.5
 		if (sens == 0)
