@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 13: the fight camera (cameraFollow) and the tilt camera (CameraScrolling).</summary>
+/// <summary>The fight camera (cameraFollow) and the tilt camera (CameraScrolling).</summary>
 public class CameraTests
 {
 	StringWriter o = new StringWriter();

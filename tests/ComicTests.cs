@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 10: the comic story, with the prefs that the menu's fighter select sets.</summary>
+/// <summary>The comic story, with the prefs that the menu's fighter select sets.</summary>
 public class ComicTests
 {
 	static Player Comic(StringWriter o, int player, int language, int introOutro)

@@ -4,7 +4,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 11: the fight against the computer, with the prefs that the menu sets.</summary>
+/// <summary>The fight against the computer, with the prefs that the menu sets.</summary>
 public class FightTests
 {
 	StringWriter o = new StringWriter();

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 12: the fight's HUD and its pause menu.</summary>
+/// <summary>The fight's HUD and its pause menu.</summary>
 public class HudTests
 {
 	StringWriter o = new StringWriter();

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 5 to 9: the menu scene, run through the player as a user taps it.</summary>
+/// <summary>The menu scene, run through the player as a user taps it.</summary>
 public class MenuTests
 {
 	StringWriter o = new StringWriter();

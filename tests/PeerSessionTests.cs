@@ -9,7 +9,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 15: GKExtension's calls and events over the GameKit stand-in. The other device is
+/// <summary>GKExtension's calls and events over the GameKit stand-in. The other device is
 /// this test, speaking the stand-in's protocol: an advertisement file and UDP datagrams.</summary>
 public class PeerSessionTests
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 16: legs_col and Invisible.</summary>
+/// <summary>Legs_col and Invisible.</summary>
 public class SmallScriptTests
 {
 	[Fact]

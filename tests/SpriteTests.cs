@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Info = AnimationContainer.Animation2DEventFrameInfo;
 
-/// <summary>Jobs 1 and 2: sprite animation and the animation registry.</summary>
+/// <summary>Sprite animation and the animation registry.</summary>
 public class SpriteTests
 {
 	static Animation2D Sprite(params string[] events)

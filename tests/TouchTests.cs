@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 3: DragObserver sends touches to Animation2D sprites.</summary>
+/// <summary>DragObserver sends touches to Animation2D sprites.</summary>
 public class TouchTests
 {
 	static List<string> log;

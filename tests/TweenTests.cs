@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 4: Animate's moves, scales and fades, their curves and Finished.</summary>
+/// <summary>Animate's moves, scales and fades, their curves and Finished.</summary>
 public class TweenTests
 {
 	static Animate a;

@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
-/// <summary>Job 14: two player processes, each with its script, play the two-phone match over the
+/// <summary>Two player processes, each with its script, play the two-phone match over the
 /// GameKit stand-in. `wait` takes no real time, so a script waits for the other side with `until`;
 /// `until nothing N` runs frames for N real seconds.</summary>
 public class TwoPhoneTests
