@@ -150,7 +150,6 @@ public class Player
 	void Move(int i, Vector2 p)
 	{
 		Touch t = fingers[i];
-		t.deltaPosition = p - t.position;
 		t.position = p;
 		t.phase = TouchPhase.Moved;
 		fingers[i] = t;
@@ -158,7 +157,7 @@ public class Player
 	void Lift()
 	{
 		if (fingers.Count == 0) return;
-		for (int i = 0; i < fingers.Count; i++) { Touch t = fingers[i]; t.phase = TouchPhase.Ended; t.deltaPosition = Vector2.zero; fingers[i] = t; }
+		for (int i = 0; i < fingers.Count; i++) { Touch t = fingers[i]; t.phase = TouchPhase.Ended; fingers[i] = t; }
 		Frames(1);
 	}
 
@@ -170,7 +169,7 @@ public class Player
 			Engine.Frame();
 			fingers.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
 			for (int i = 0; i < fingers.Count; i++) {
-				Touch t = fingers[i]; t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; fingers[i] = t;
+				Touch t = fingers[i]; t.phase = TouchPhase.Stationary; fingers[i] = t;
 			}
 		}
 		Engine.SetTouches();

@@ -9,19 +9,13 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
 		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
 	public struct iPhoneTouch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public iPhoneTouchPhase phase { get; set; }
 	}
 
@@ -41,7 +35,7 @@ namespace UnityEngine
 		public static iPhoneTouch GetTouch(int index)
 		{
 			Touch t = Engine.touches[index];
-			return new iPhoneTouch { fingerId = t.fingerId, position = t.position, deltaPosition = t.deltaPosition, deltaTime = t.deltaTime, tapCount = t.tapCount, phase = (iPhoneTouchPhase)t.phase };
+			return new iPhoneTouch { position = t.position, phase = (iPhoneTouchPhase)t.phase };
 		}
 		public static Vector3 acceleration { get { return Engine.Acceleration; } }
 	}
