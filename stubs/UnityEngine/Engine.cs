@@ -217,7 +217,6 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { Engine.pendingLevel = Engine.sceneOrder[index]; }
 		public static int loadedLevel { get { return Engine.loadedLevel; } }
 		public static bool isPlaying { get { return true; } }
-		public static bool isPlayer { get { return true; } }
 		public static bool isEditor { get { return false; } }
 	}
 
